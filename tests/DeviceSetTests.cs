@@ -24,6 +24,7 @@ public class DeviceSetTests
         new[] { main.ATModel, main.ATBeep, main.ATTemp, main.ATAper, main.ATUp, main.ATDown };
 
     private static readonly string[] Defaults = { "tc-k", "OFF", "unit-c", "med", "1800.0", "-200" };
+    private static readonly string[] Boxes = { "cmbModel", "cmbBeep", "cmbTemp", "cmbAper", "txtUp", "txtDown" };
 
     // Runs start; while it blocks, a timer closes each message box ("caption: text" is returned) and
     // hands the settings dialog, once it is open, to inDialog, outside the tick so that the timer
@@ -64,10 +65,9 @@ public class DeviceSetTests
 
     private static void Fill(frmDeviceSet dialog, params string[] values)
     {
-        var names = new[] { "cmbModel", "cmbBeep", "cmbTemp", "cmbAper", "txtUp", "txtDown" };
-        for (var i = 0; i < names.Length; i++)
+        for (var i = 0; i < Boxes.Length; i++)
             if (values[i] != null)
-                Get<Control>(dialog, names[i]).Text = values[i];
+                Get<Control>(dialog, Boxes[i]).Text = values[i];
     }
 
     [Fact]
@@ -77,8 +77,7 @@ public class DeviceSetTests
         string[] shown = null;
         Run(() => Call(main, "btnDeviceSet_Click"), dialog =>
         {
-            shown = new[] { "cmbModel", "cmbBeep", "cmbTemp", "cmbAper", "txtUp", "txtDown" }
-                .Select(name => Get<Control>(dialog, name).Text).ToArray();
+            shown = Boxes.Select(name => Get<Control>(dialog, name).Text).ToArray();
             Call(dialog, "btnCancel_Click");
         });
         Assert.Equal(Defaults, shown);
