@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using AT42X_Software;
 using Xunit;
@@ -135,7 +134,7 @@ public class DeviceSetTests
     }
 
     [Fact]
-    public async Task OkSendsTheSettingsToTheMeter()
+    public void OkSendsTheSettingsToTheMeter()
     {
         var port = Path.Combine(Path.GetTempPath(), "at42x-test-meter");
         var script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/meter.sh");
@@ -156,10 +155,13 @@ public class DeviceSetTests
             Assert.Empty(messages);
             Assert.Equal(new[] { "tc-j", "ON", "unit-f", "fast", "500", "-20" }, Settings(main));
             Assert.False(shown.Visible);
-            var received = Task.Run(() => Enumerable.Range(0, 6).Select(_ => meter.StandardOutput.ReadLine()).ToArray());
-            Assert.Same(received, await Task.WhenAny(received, Task.Delay(5000)));
+            string[] received = null;
+            var reader = new System.Threading.Thread(() =>
+                received = Enumerable.Range(0, 6).Select(_ => meter.StandardOutput.ReadLine()).ToArray());
+            reader.Start();
+            Assert.True(reader.Join(5000), "the meter received fewer than six lines");
             Assert.Equal(new[] { "MODEL tc-j", "BEEP ON", "UNIT unit-f", "RATE fast", "HIGH 500", "LOW -20" },
-                await received);
+                received);
         }
         finally
         {
