@@ -12,6 +12,7 @@ public class DeviceSetTests
 {
     private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
     private const string Illegal = "80X Software: Data is illegal, please enter again！";
+    private const string NoMeter = "/nonexistent/meter"; // a port that cannot be opened
     private const string OutOfRange = "80X Software: Data is out of range！";
 
     private static T Get<T>(object form, string name) => (T)form.GetType().GetField(name, Private).GetValue(form);
@@ -72,7 +73,7 @@ public class DeviceSetTests
     [Fact]
     public void OpeningTheDialogFromTheMainWindowShowsItsSettings()
     {
-        var main = new frmMain("/nonexistent/meter");
+        var main = new frmMain(NoMeter);
         string[] shown = null;
         Run(() => Call(main, "btnDeviceSet_Click"), dialog =>
         {
@@ -85,7 +86,7 @@ public class DeviceSetTests
     [Fact]
     public void KeyFilterPassesDigitsMinusBackspaceAndOneDecimalPoint()
     {
-        var dialog = Shown(new frmMain("/nonexistent/meter"));
+        var dialog = Shown(new frmMain(NoMeter));
         foreach (var box in new[] { "txtUp", "txtDown" })
         {
             foreach (var (text, key, refused) in new[]
@@ -106,7 +107,7 @@ public class DeviceSetTests
     [Fact]
     public void OkWithAMisplacedMinusIsIllegalAndSendsNothing()
     {
-        var main = new frmMain("/nonexistent/meter");
+        var main = new frmMain(NoMeter);
         var dialog = Shown(main);
         foreach (var (up, down) in new[] { ("100", "5-"), ("100", "--5"), ("1-0", "-5"), ("--1", "-5") })
         {
@@ -124,7 +125,7 @@ public class DeviceSetTests
     [InlineData("unit-k", "2073.2", "100", "txtUp", "2073.15")]
     public void OkOutOfRangeResetsTheBoxToItsBound(string unit, string up, string down, string box, string bound)
     {
-        var main = new frmMain("/nonexistent/meter");
+        var main = new frmMain(NoMeter);
         var dialog = Shown(main);
         Fill(dialog, null, null, unit, null, up, down);
         Assert.Equal(new[] { OutOfRange }, Run(() => Call(dialog, "btnOK_Click")));
@@ -172,7 +173,7 @@ public class DeviceSetTests
     [Fact]
     public void CancelClosesTheDialogAndKeepsTheSettings()
     {
-        var main = new frmMain("/nonexistent/meter");
+        var main = new frmMain(NoMeter);
         frmDeviceSet shown = null;
         Run(() => Call(main, "btnDeviceSet_Click"), dialog =>
         {
@@ -187,7 +188,7 @@ public class DeviceSetTests
     [Fact]
     public void DeviceSetWithAPortThatCannotBeOpenedShowsTheReason()
     {
-        var main = new frmMain("/nonexistent/meter");
+        var main = new frmMain(NoMeter);
         var messages = Run(main.DeviceSet);
         Assert.Single(messages);
         Assert.StartsWith("80X Software: ", messages[0]);
