@@ -104,6 +104,13 @@ namespace AT42X_Software
                 }
             }
 
+            // A limit box that is empty or holds no number, such as a lone "-", is illegal too.
+            if (!double.TryParse(txtUp.Text, out _) || !double.TryParse(txtDown.Text, out _))
+            {
+                MessageBox.Show("Data is illegal, please enter again！", "80X Software");
+                return;
+            }
+
             // The high limit is checked before the low one. At the first failing limit the box is
             // reset to the bound and the method returns, so nothing reaches the main window until
             // OK is pressed again.

@@ -27,8 +27,8 @@ public class DeviceSetTests
     private static readonly string[] Boxes = { "cmbModel", "cmbBeep", "cmbTemp", "cmbAper", "txtUp", "txtDown" };
 
     // Runs start; while it blocks, a timer closes each message box ("caption: text" is returned) and
-    // hands the settings dialog, once it is open, to inDialog, outside the tick so that the timer
-    // goes on closing the boxes that inDialog opens.
+    // hands the modal settings dialog, once it is open, to inDialog, outside the tick so that the timer
+    // goes on closing the boxes that inDialog opens. A dialog that a failed test left open is not modal.
     private static List<string> Run(Action start, Action<frmDeviceSet> inDialog = null)
     {
         var messages = new List<string>();
@@ -43,7 +43,7 @@ public class DeviceSetTests
                     messages.Add(form.Text + ": " + text.GetValue(form));
                     form.Close();
                 }
-                else if (form is frmDeviceSet dialog && inDialog != null)
+                else if (form is frmDeviceSet dialog && dialog.Modal && inDialog != null)
                 {
                     dialog.BeginInvoke(inDialog, dialog);
                     inDialog = null;
@@ -105,11 +105,12 @@ public class DeviceSetTests
     }
 
     [Fact]
-    public void OkWithAMisplacedMinusIsIllegalAndSendsNothing()
+    public void OkWithAMisplacedMinusOrNoNumberIsIllegalAndSendsNothing()
     {
         var main = new frmMain(NoMeter);
         var dialog = Shown(main);
-        foreach (var (up, down) in new[] { ("100", "5-"), ("100", "--5"), ("1-0", "-5"), ("--1", "-5") })
+        foreach (var (up, down) in new[]
+                     { ("100", "5-"), ("100", "--5"), ("1-0", "-5"), ("--1", "-5"), ("", "-5"), ("100", "-") })
         {
             Fill(dialog, null, null, null, null, up, down);
             Assert.Equal(new[] { Illegal }, Run(() => Call(dialog, "btnOK_Click")));
