@@ -67,13 +67,12 @@ namespace AT42X_Software
         private void btnOK_Click(object sender, EventArgs e)
         {
             // A minus sign is accepted only once and only as the first character, so "-5" passes
-            // while "5-" and "--5" are rejected. IndexOf results are compared as strings, so "-1"
-            // means no minus was found.
-            if (("" + txtDown.Text.ToString().IndexOf("-")) != "-1")
+            // while "5-" and "--5" are rejected.
+            if (txtDown.Text.IndexOf("-") != -1)
             {
-                if (("" + txtDown.Text.ToString().IndexOf("-")) == "0")
+                if (txtDown.Text.IndexOf("-") == 0)
                 {
-                    if (("" + txtDown.Text.ToString().IndexOf("-", 1)) != "-1")
+                    if (txtDown.Text.IndexOf("-", 1) != -1)
                     {
                         MessageBox.Show("Data is illegal, please enter again！", "80X Software");
                         return;
@@ -87,11 +86,11 @@ namespace AT42X_Software
             }
 
             // Same minus-sign rule as for the low limit.
-            if (("" + txtUp.Text.ToString().IndexOf("-")) != "-1")
+            if (txtUp.Text.IndexOf("-") != -1)
             {
-                if (("" + txtUp.Text.ToString().IndexOf("-")) == "0")
+                if (txtUp.Text.IndexOf("-") == 0)
                 {
-                    if (("" + txtUp.Text.ToString().IndexOf("-", 1)) != "-1")
+                    if (txtUp.Text.IndexOf("-", 1) != -1)
                     {
                         MessageBox.Show("Data is illegal, please enter again！", "80X Software");
                         return;
