@@ -116,14 +116,14 @@ namespace AT42X_Software
             switch (cmbTemp.SelectedItem.ToString())
             {
                 case "unit-c":
-                    if (double.Parse(txtUp.Text.ToString()) > 1800.0)
+                    if (double.Parse(txtUp.Text) > 1800.0)
                     {
                         MessageBox.Show("Data is out of range！", "80X Software");
                         txtUp.Text = "1800.0";
                         return;
                     }
 
-                    if (double.Parse(txtDown.Text.ToString()) < -200.0)
+                    if (double.Parse(txtDown.Text) < -200.0)
                     {
                         MessageBox.Show("Data is out of range！", "80X Software");
                         txtDown.Text = "-200";
@@ -133,16 +133,15 @@ namespace AT42X_Software
                     break;
                 // Fahrenheit limits are the Celsius range converted by F = C × 9/5 + 32: 1800
                 // gives 3272 and -200 gives -328.
-                case "unit-f"
-                :
-                    if (double.Parse(txtUp.Text.ToString()) > 3272.0)
+                case "unit-f":
+                    if (double.Parse(txtUp.Text) > 3272.0)
                     {
                         MessageBox.Show("Data is out of range！", "80X Software");
                         txtUp.Text = "3272.0";
                         return;
                     }
 
-                    if (double.Parse(txtDown.Text.ToString()) < -328.0)
+                    if (double.Parse(txtDown.Text) < -328.0)
                     {
                         MessageBox.Show("Data is out of range！", "80X Software");
                         txtDown.Text = "-328.0";
@@ -153,14 +152,14 @@ namespace AT42X_Software
                 // Kelvin limits are the Celsius ones plus 273.15: 1800 becomes 2073.15 and -200
                 // becomes 73.15.
                 case "unit-k":
-                    if (double.Parse(txtUp.Text.ToString()) > 2073.15)
+                    if (double.Parse(txtUp.Text) > 2073.15)
                     {
                         MessageBox.Show("Data is out of range！", "80X Software");
                         txtUp.Text = "2073.15";
                         return;
                     }
 
-                    if (double.Parse(txtDown.Text.ToString()) < 73.15)
+                    if (double.Parse(txtDown.Text) < 73.15)
                     {
                         MessageBox.Show("Data is out of range！", "80X Software");
                         txtDown.Text = "73.15";
@@ -176,8 +175,8 @@ namespace AT42X_Software
             _parentform.ATBeep = cmbBeep.SelectedItem.ToString();
             _parentform.ATTemp = cmbTemp.SelectedItem.ToString();
             _parentform.ATAper = cmbAper.SelectedItem.ToString();
-            _parentform.ATUp = "" + txtUp.Text;
-            _parentform.ATDown = "" + txtDown.Text;
+            _parentform.ATUp = txtUp.Text;
+            _parentform.ATDown = txtDown.Text;
             _parentform.DeviceSet();
             Close();
         }
