@@ -472,9 +472,9 @@ namespace AT42X_Software
 
         private void txtDown_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Only digits, backspace (8), '.' (46) and '-' (45) may be typed. KeyPress does not
+            // Only digits, backspace, '.' and '-' may be typed. KeyPress does not
             // see pasted text, which is why btnOK_Click checks the minus position again.
-            if ((e.KeyChar < 48 || e.KeyChar > 57) && e.KeyChar != 8 && e.KeyChar != 46 && e.KeyChar != 45)
+            if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != '\b' && e.KeyChar != '.' && e.KeyChar != '-')
             {
                 e.Handled = true;
             }
@@ -482,7 +482,7 @@ namespace AT42X_Software
             // A '.' is refused in an empty box, and also when the current text parses but would
             // stop parsing with it added, so "1.5" blocks a second '.'. If the current text does
             // not parse, as with a lone "-", the '.' is let through.
-            if (e.KeyChar == 46)
+            if (e.KeyChar == '.')
             {
                 if (txtDown.Text.Length <= 0)
                 {
@@ -509,12 +509,12 @@ namespace AT42X_Software
         private void txtUp_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Same key filter as txtDown_KeyPress.
-            if ((e.KeyChar < 48 || e.KeyChar > 57) && e.KeyChar != 8 && e.KeyChar != 46 && e.KeyChar != 45)
+            if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != '\b' && e.KeyChar != '.' && e.KeyChar != '-')
             {
                 e.Handled = true;
             }
 
-            if (e.KeyChar == 46)
+            if (e.KeyChar == '.')
             {
                 if (txtUp.Text.Length <= 0)
                 {
