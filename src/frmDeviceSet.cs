@@ -490,14 +490,11 @@ namespace AT42X_Software
                 }
                 else
                 {
-                    float f1;
-                    var b1 = false;
-                    b1 = float.TryParse(txtDown.Text, out f1);
-                    float f2;
-                    var a = float.TryParse(txtDown.Text + e.KeyChar, out f2);
-                    if (!a)
+                    var parses = float.TryParse(txtDown.Text, out _);
+                    var parsesWithPoint = float.TryParse(txtDown.Text + e.KeyChar, out _);
+                    if (!parsesWithPoint)
                     {
-                        if (b1)
+                        if (parses)
                             e.Handled = true;
                         else
                             e.Handled = false;
@@ -522,14 +519,11 @@ namespace AT42X_Software
                 }
                 else
                 {
-                    float f1;
-                    var b1 = false;
-                    b1 = float.TryParse(txtUp.Text, out f1);
-                    float f2;
-                    var a = float.TryParse(txtUp.Text + e.KeyChar, out f2);
-                    if (!a)
+                    var parses = float.TryParse(txtUp.Text, out _);
+                    var parsesWithPoint = float.TryParse(txtUp.Text + e.KeyChar, out _);
+                    if (!parsesWithPoint)
                     {
-                        if (b1)
+                        if (parses)
                             e.Handled = true;
                         else
                             e.Handled = false;
