@@ -52,11 +52,11 @@ namespace AT42X_Software
         /// <summary>
         /// The parent is kept so Load can read its settings and OK can write them back.
         /// </summary>
-        public frmDeviceSet(frmMain ParentForm)
+        public frmDeviceSet(frmMain parentForm)
         {
             InitializeComponent();
 
-            _parentform = ParentForm;
+            _parentform = parentForm;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
