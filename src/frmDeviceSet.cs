@@ -1,12 +1,9 @@
-#region
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
-
-#endregion
 
 namespace AT42X_Software
 {

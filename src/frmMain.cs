@@ -1,11 +1,8 @@
-#region
 using System;
 using System.Drawing;
 using System.IO.Ports;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-
-#endregion
 
 namespace AT42X_Software
 {
